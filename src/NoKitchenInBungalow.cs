@@ -5,6 +5,8 @@ using HarmonyLib;
 using Il2CppScheduleOne.Tiles;
 using Grid = Il2CppScheduleOne.Tiles.Grid;
 
+[assembly: MelonInfo(typeof(BungalowTilePatcher.Mod), "BungalowTilePatcher", "1.0.0", "Unknown")]
+
 namespace BungalowTilePatcher
 {
     // ------------------------------------------------------------------
