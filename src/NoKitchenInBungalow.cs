@@ -9,9 +9,6 @@ using Grid = Il2CppScheduleOne.Tiles.Grid;
 
 namespace BungalowTilePatcher
 {
-    // ------------------------------------------------------------------
-    //  MOD START
-    // ------------------------------------------------------------------
     public class Mod : MelonMod
     {
         internal static MelonLogger.Instance Log;
