@@ -28,8 +28,8 @@ namespace BungalowTilePatcher
             );
         }
 
-        // tile positions that make up the bungalow footprint
-        private static readonly Vector2Int[] _BungalowFootprint = new[]
+        // tile positions that make up the kitchen footprint
+        private static readonly Vector2Int[] _KitchenFootprint = new[]
         {
             new Vector2Int(0, 0), new Vector2Int(1, 0), new Vector2Int(2, 0),
             new Vector2Int(3, 0), new Vector2Int(4, 0), new Vector2Int(5, 0),
@@ -66,7 +66,7 @@ namespace BungalowTilePatcher
                 if (DEBUG)
                     Log.Msg($"  ↳ template acquired");
 
-                foreach (Vector2Int pos in _BungalowFootprint)
+                foreach (Vector2Int pos in _KitchenFootprint)
                 {
                     int x = pos.x;
                     int z = pos.y;
