@@ -18,7 +18,7 @@ namespace BungalowTilePatcher
             Log = LoggerInstance;
             Log.Msg("BungalowTilePatcher loaded");
             HarmonyInstance.Patch(
-                typeof(Il2CppScheduleOne.Tiles.Grid).GetMethod(
+                typeof(Grid).GetMethod(
                     "Awake", System.Reflection.BindingFlags.Instance |
                             System.Reflection.BindingFlags.Public |
                             System.Reflection.BindingFlags.NonPublic),
@@ -51,7 +51,7 @@ namespace BungalowTilePatcher
                     return;
 
                 if (DEBUG)
-                    Log.Msg($"  ↳ identified bungalow grid ✔");
+                    Log.Msg("  ↳ identified bungalow grid ✔");
 
                 const int tmplX = 0;
                 const int tmplZ = 5;
@@ -64,7 +64,7 @@ namespace BungalowTilePatcher
                 }
 
                 if (DEBUG)
-                    Log.Msg($"  ↳ template acquired");
+                    Log.Msg("  ↳ template acquired");
 
                 foreach (Vector2Int pos in _KitchenFootprint)
                 {
