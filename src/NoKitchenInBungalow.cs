@@ -105,8 +105,8 @@ namespace BungalowTilePatcher
                     ("_coordinateToTile", System.Reflection.BindingFlags.Instance |
                                         System.Reflection.BindingFlags.Public |
                                         System.Reflection.BindingFlags.NonPublic);
-                var q = prop?.GetValue(__instance);
-                q?.GetType().GetMethod("Clear")?.Invoke(q, null);
+                var coordinateToTile = prop?.GetValue(__instance);
+                coordinateToTile?.GetType().GetMethod("Clear")?.Invoke(coordinateToTile, null);
 
                 __instance.ProcessCoordinateDataPairs();
 
